@@ -1,0 +1,9 @@
+using Xamarin.Forms;
+
+namespace Xd6.Options
+{
+    public class OptionButton : Button
+    {
+        public string UID { get; set; }
+    }
+}

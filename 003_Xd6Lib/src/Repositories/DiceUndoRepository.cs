@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Xd6.Lib.DiceClasses;
+using Xd6.Lib.Enums;
+using Xd6.Lib.Models;
+using Xd6.Lib.Models.Dice;
+
+namespace Xd6.Lib.Repositories
+{
+    /// <summary>
+    /// Undo snapshots of the dice set, kept in the default Realm and ordered by Created.
+    /// </summary>
+    public class DiceUndoRepository
+    {
+        /// <summary>
+        /// Rebuilds the dice from the newest snapshot and returns it through entry so the caller
+        /// can remove it; returns null with entry null when none exist.
+        /// </summary>
+        public List<Dice> Undo(out DiceManagerSnapshot entry)
+        {
+            var realm = Realms.Realm.GetInstance();
+            entry = null;
+            if (realm.All<DiceManagerSnapshot>()?.OrderBy(x => x.Created).Any() == true)
+            {
+                entry = realm.All<DiceManagerSnapshot>()?.OrderBy(x => x.Created)?.Last();
+                if (entry != null)
+                {
+                    var finalList = new List<Dice>();
+                    var diceList = entry.DiceEntries;
+                    foreach (var d in diceList)
+                    {
+                        // DiceType is stored as a byte and mapped back through DiceByteTypeDict,
+                        // so it must stay the inverse of DiceTypeDict. OriginalValue is not
+                        // restored here.
+                        finalList.Add(new Dice(d.Value, Dictionaries.DiceByteTypeDict[d.DiceType])
+                        {
+                            ModValue = d.ModValue,
+                            Enabled = d.Enabled,
+                            Locked = d.Locked,
+                            Discarded = d.Discarded
+                        });
+                    }
+
+                    return finalList;
+                }
+            }
+
+            return null;
+        }
+
+        public void RemoveSnapshot(DiceManagerSnapshot snapshot)
+        {
+            // A null snapshot is ignored.
+            if (snapshot != null)
+            {
+                var realm = Realms.Realm.GetInstance();
+
+                using (var trans = realm.BeginWrite())
+                {
+                    realm.Remove(snapshot);
+                    trans.Commit();
+                }
+            }
+        }
+
+        public void Clear()
+        {
+            var realm = Realms.Realm.GetInstance();
+            realm.Write(() =>
+            {
+                // RealmDice rows are removed as well, because deleting a snapshot does not delete
+                // the dice it lists.
+                realm.RemoveAll<RealmDice>();
+                realm.RemoveAll<DiceManagerSnapshot>();
+            });
+        }
+
+        /// <summary>
+        /// extraDice is not written to the snapshot, so ExtraDice keeps its default.
+        /// </summary>
+        public void AddToEntry(List<Dice> DiceList, int modValue, int filterState, int extraDice)
+        {
+            var realm = Realms.Realm.GetInstance();
+            var managerSnapshot = new DiceManagerSnapshot
+            {
+                Created = DateTimeOffset.Now,
+                ModValue = modValue,
+                FilterState = filterState
+            };
+            foreach (var d in DiceList)
+            {
+                managerSnapshot.DiceEntries.Add(new RealmDice
+                {
+                    DiceType = Dictionaries.DiceTypeDict[d.DiceType],
+                    Value = d.Value,
+                    OriginalValue = d.OriginalValue,
+                    ModValue = d.ModValue,
+                    Enabled = d.Enabled,
+                    Locked = d.Locked,
+                    Discarded = d.Discarded
+                });
+            }
+
+            realm.Write(() =>
+            {
+                realm.Add(managerSnapshot);
+            });
+        }
+
+        public int GetCount()
+        {
+            var realm = Realms.Realm.GetInstance();
+
+            return realm.All<DiceManagerSnapshot>().Count();
+        }
+    }
+}
