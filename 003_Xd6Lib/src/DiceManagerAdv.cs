@@ -277,9 +277,9 @@ namespace Xd6.Lib
 
         public void DiscardByVal(int val)
         {
-            // In DISCARD state the upper range is removed. In the other states the lower range is
+            // In ROUND_DISCARD state the upper range is removed. In ROUND_KEEP the lower range is
             // removed.
-            if (FilterState == DISCARD)
+            if (FilterState == ROUND_DISCARD)
             {
                 DiscardAbove(val);
             }

@@ -31,9 +31,9 @@ namespace Xd6.Lib.Repositories
                     foreach (var d in diceList)
                     {
                         // DiceType is stored as a byte and mapped back through DiceByteTypeDict,
-                        // so it must stay the inverse of DiceTypeDict. OriginalValue is not
-                        // restored here.
-                        finalList.Add(new Dice(d.Value, Dictionaries.DiceByteTypeDict[d.DiceType])
+                        // so it must stay the inverse of DiceTypeDict. The face is the stored
+                        // OriginalValue, so the shift is not applied twice.
+                        finalList.Add(new Dice(d.OriginalValue, Dictionaries.DiceByteTypeDict[d.DiceType])
                         {
                             ModValue = d.ModValue,
                             Enabled = d.Enabled,
@@ -76,9 +76,6 @@ namespace Xd6.Lib.Repositories
             });
         }
 
-        /// <summary>
-        /// extraDice is not written to the snapshot, so ExtraDice keeps its default.
-        /// </summary>
         public void AddToEntry(List<Dice> DiceList, int modValue, int filterState, int extraDice)
         {
             var realm = Realms.Realm.GetInstance();
@@ -86,7 +83,8 @@ namespace Xd6.Lib.Repositories
             {
                 Created = DateTimeOffset.Now,
                 ModValue = modValue,
-                FilterState = filterState
+                FilterState = filterState,
+                ExtraDice = extraDice
             };
             foreach (var d in DiceList)
             {
