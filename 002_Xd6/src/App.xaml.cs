@@ -981,6 +981,14 @@ namespace Xd6
         }
     }
 
+    /// <summary>
+    /// The keys of App.AdTypeDict.
+    /// </summary>
+    public static class AdType
+    {
+        public const int BANNER = 0;
+    }
+
     public class EnabledOpacityConverter : IValueConverter
     {
         /// <summary>

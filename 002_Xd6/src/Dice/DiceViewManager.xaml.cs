@@ -46,6 +46,18 @@ namespace Xd6.Dice
             }
         }
 
+        /// <summary>
+        /// Each die takes one sixth of the width.
+        /// </summary>
+        public void SetDice(double width)
+        {
+            foreach (DiceView dView in diceViews)
+            {
+                dView.WidthRequest = width / 6;
+                dView.HeightRequest = width / 6;
+            }
+        }
+
         public bool SetSelectable(bool selectable)
         {
             foreach(DiceView dView in diceViews)

@@ -27,6 +27,12 @@ namespace Xd6.ViewModels
         private bool _rollButtonEnabled;
 
         public bool[] SelectedDice { get; set; } = new bool[6];
+
+        /// <summary>
+        /// "Hide" while no ads are due: the upgrade is bought or a reward has not expired.
+        /// </summary>
+        public string AdLayoutPreference => app.UpgradePurchased || !app.RewardExpired ? "Hide" : "Show";
+
         private DiceLogRepository _diceLogManager;
         private string _rollButtonText;
         private bool _roundDiscard;
@@ -67,10 +73,12 @@ namespace Xd6.ViewModels
                 DiscardButtonEnabled = true;
                 KeepButtonEnabled = true;
                 PlusButtonsEnabled = true;
+                ModButtonsEnabled = true;
 
-                // Each round's switch picks its starting filter mode: on means discard, off means
-                // keep.
-                _diceManagerAdv.FilterState = RoundStates[0] ? FILTER_STATES.ROUND_DISCARD : FILTER_STATES.ROUND_KEEP;
+                // While the auto switch is on, each round's switch picks its starting filter mode:
+                // on means discard, off means keep.
+                if (app.AutoRoundSwitch)
+                    _diceManagerAdv.FilterState = RoundStates[0] ? FILTER_STATES.ROUND_DISCARD : FILTER_STATES.ROUND_KEEP;
 
                 _diceLogManager = new DiceLogRepository();
                 Update();
@@ -298,9 +306,10 @@ namespace Xd6.ViewModels
                     StartTotal = _diceManagerAdv.GetTotalDice().ToString();
                     _diceManagerAdv.AddDiceLog($"Rolled {_diceManagerAdv.GetTotalDice()} Dice", RoundNames[_diceManagerAdv.RoundNumber],
                         new DiceActionIcons(), true);
-                    // The new round's filter mode is reapplied after the roll, with RoundNumber
-                    // read as it stands once RollDice returns.
-                    _diceManagerAdv.FilterState = RoundStates[_diceManagerAdv.RoundNumber] ? FILTER_STATES.ROUND_DISCARD : FILTER_STATES.ROUND_KEEP;
+                    // With the auto switch on, the new round's filter mode is reapplied after the
+                    // roll, with RoundNumber read as it stands once RollDice returns.
+                    if (app.AutoRoundSwitch)
+                        _diceManagerAdv.FilterState = RoundStates[_diceManagerAdv.RoundNumber] ? FILTER_STATES.ROUND_DISCARD : FILTER_STATES.ROUND_KEEP;
 
                     RollButtonEnabled = false;
                     Update();
@@ -316,9 +325,9 @@ namespace Xd6.ViewModels
                 {
                     _diceManagerAdv.ModDown(app.ModHoldD1);
                     string modMsg = _diceManagerAdv.ModValue.ToString();
-                    // Negative values already carry "-" from ToString, so inserting another gives
-                    // "--1"; positive values get "+1"; zero stays "0".
-                    if (_diceManagerAdv.ModValue != 0) modMsg = modMsg.Insert(0, (_diceManagerAdv.ModValue < 0) ? "-" : "+");
+                    // Negative values already carry "-" from ToString; positive values get "+1"; zero
+                    // stays "0".
+                    if (_diceManagerAdv.ModValue > 0) modMsg = modMsg.Insert(0, "+");
                     _diceManagerAdv.AddDiceLog("Mod " + modMsg, RoundNames[_diceManagerAdv.RoundNumber],
                         SetActionIcons("modminus"), true);
                     Update();
@@ -334,7 +343,7 @@ namespace Xd6.ViewModels
                 {
                     _diceManagerAdv.ModUp(app.ModHoldD1);
                     string modMsg = _diceManagerAdv.ModValue.ToString();
-                    if (_diceManagerAdv.ModValue != 0) modMsg = modMsg.Insert(0, (_diceManagerAdv.ModValue < 0) ? "-" : "+");
+                    if (_diceManagerAdv.ModValue > 0) modMsg = modMsg.Insert(0, "+");
                     _diceManagerAdv.AddDiceLog("Mod " + modMsg, RoundNames[_diceManagerAdv.RoundNumber],
                         SetActionIcons("modplus"), true);
                     Update();

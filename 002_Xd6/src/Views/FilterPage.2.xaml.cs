@@ -5,7 +5,6 @@ using Xd6.ViewModels;
 
 namespace Xd6.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FilterPage : ContentPage
     {
         /// <summary>

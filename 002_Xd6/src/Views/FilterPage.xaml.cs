@@ -35,6 +35,18 @@ namespace Xd6.Views
             modValueLabel.SetBinding(Label.TextProperty, "ModValue");
             missLabel.SetBinding(Label.TextProperty, "MissLabelText", stringFormat: "Multiples of {0}");
             nextLabel.SetBinding(Label.TextProperty, "NextTotal", stringFormat: "The new filter is {0}");
+
+            // The view model acts on the faces whose dice are selected.
+            diceViewManager.SetSelectable(true);
+            diceViewManager.DiceTouched += (s, e) => ViewModel.SelectedDice = diceViewManager.SelectedStatus();
+
+            if (ViewModel.AdLayoutPreference != "Hide")
+            {
+                AdLayout.Children.Add(new MarcTron.Plugin.Controls.MTAdView
+                {
+                    AdsId = ((App)Application.Current).AdTypeDict[0]
+                });
+            }
          }
          
         /// <summary>

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 using Xd6.ViewModels;
 
 namespace Xd6.Views {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RpgDicePage : ContentPage {
 
         /// <summary>
@@ -12,63 +11,6 @@ namespace Xd6.Views {
         /// and DiceSums, so both must be indexable up to ResultRows - 1.
         /// </summary>
         const int ResultRows = 7;
-
-        public RpgDicePage() {
-            InitializeComponent();
-
-            // bind commands for clicking dice
-            vm.d4.Parent = vm;
-            vm.d4k3.Parent = vm;
-            vm.d6.Parent = vm;
-            vm.d8.Parent = vm;
-            vm.dd.Parent = vm;
-            vm.dh.Parent = vm;
-            vm.d10.Parent = vm;
-            vm.d00.Parent = vm;
-            vm.d12.Parent = vm;
-            vm.d20.Parent = vm;
-            vm.d100.Parent = vm;
-
-            vm.d000.Parent = vm;
-            vm.d000C.Parent = vm;
-            vm.d00C.Parent = vm;
-            vm.dC.Parent = vm;
-            vm.d10C.Parent = vm;
-            vm.dCC.Parent = vm;
-
-            vm.ddC.Parent = vm;
-            vm.d100C.Parent = vm;
-            vm.d1000.Parent = vm;
-            vm.d1000C.Parent = vm;
-            vm.dF.Parent = vm;
-
-            // All dice share one handler, so a click is told apart only by the die that raised it,
-            // not by the command.
-            vm.d4ClickCommand = vm.AddToDiceList;
-            vm.d4k3ClickCommand = vm.AddToDiceList;
-            vm.d6ClickCommand = vm.AddToDiceList;
-            vm.d8ClickCommand = vm.AddToDiceList;
-            vm.ddClickCommand = vm.AddToDiceList;
-            vm.dhClickCommand = vm.AddToDiceList;
-            vm.d10ClickCommand = vm.AddToDiceList;
-            vm.d00ClickCommand = vm.AddToDiceList;
-            vm.d12ClickCommand = vm.AddToDiceList;
-            vm.d20ClickCommand = vm.AddToDiceList;
-            vm.d100ClickCommand = vm.AddToDiceList;
-
-            vm.d000ClickCommand = vm.AddToDiceList;
-            vm.d000CClickCommand = vm.AddToDiceList;
-            vm.d00CClickCommand = vm.AddToDiceList;
-            vm.dCClickCommand = vm.AddToDiceList;
-            vm.d10CClickCommand = vm.AddToDiceList;
-            vm.dCCClickCommand = vm.AddToDiceList;
-
-            vm.ddCClickCommand = vm.AddToDiceList;
-            vm.d100CClickCommand = vm.AddToDiceList;
-            vm.d1000ClickCommand = vm.AddToDiceList;
-            vm.d1000CClickCommand = vm.AddToDiceList;
-            vm.dFClickCommand = vm.AddToDiceList;
-        }
 
         // dice pool, discard controls and result table, all bound to the view model
         View BuildDiceLayout() {

@@ -54,6 +54,11 @@ namespace Xd6.Lib.DiceClasses
         }
 
         /// <summary>
+        /// How a list shows the die, for example "d20 14".
+        /// </summary>
+        public override string ToString() => $"{Name} {Value}";
+
+        /// <summary>
         /// A new face in the kind's range; the shift stays.
         /// </summary>
         public void RollDice(bool reRoll)
