@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Xd6.Lib;
-using Xd6.Lib.DiceClasses;
 using Xd6.Lib.Enums;
 using Xd6.Lib.Models.Logs;
 using Xd6.Lib.Repositories;
@@ -9,6 +8,8 @@ using Xunit;
 
 namespace Xd6.Tests
 {
+    using Dice = Xd6.Lib.DiceClasses.Dice;
+
     public class LibTests
     {
         static List<Dice> Pool(params int[] faces) => faces.Select(f => new Dice(f, DICE_TYPES.D6)).ToList();

@@ -69,6 +69,7 @@ namespace Xd6.Options {
                 var purchases = await CrossInAppBilling.Current.GetPurchasesAsync(ItemType.InAppPurchase);
 
                 //check for previous purchases
+                Outcome = "No purchase found";
                 foreach (var p in purchases)
                     if (p.ProductId == productId)
                     {

@@ -71,9 +71,11 @@ namespace Xd6.Views
         {
           if (await DisplayAlert("Temp Remove Ads", "Do you want to watch a video to temporarily remove all Ads in XD6 for 1 hour?" + Environment.NewLine + Environment.NewLine + "[To Remove Ads Permanently Upgrade Xd6 in the Options Menu]", "YES", "NO")) {
             RemoveAdsButton.IsVisible = false;
-              // These handlers are added on every YES and never removed, so repeated clicks stack
-              // subscriptions.
+              // Removed before they are added, so each handler runs once a reward however often YES
+              // is pressed.
+              CrossMTAdmob.Current.OnUserEarnedReward -= Current_OnUserEarnedReward;
               CrossMTAdmob.Current.OnUserEarnedReward += Current_OnUserEarnedReward;
+              CrossMTAdmob.Current.OnRewardedFailedToLoad -= FailedToLoad;
               CrossMTAdmob.Current.OnRewardedFailedToLoad += FailedToLoad;
               CrossMTAdmob.Current.ShowRewarded();
           }
