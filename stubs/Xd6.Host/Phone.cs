@@ -106,7 +106,7 @@ namespace Xd6.Host
         {
             switch (target)
             {
-                case VisualElement element when !element.IsEnabled:
+                case VisualElement element when !Usable(element):
                     return "it is disabled";
                 case Button button:
                     ((IButtonController)button).SendClicked();
@@ -177,6 +177,22 @@ namespace Xd6.Host
             page.ForceLayout();
         }
 
+        /// <summary>
+        /// A view takes taps while it is enabled and neither it nor a layout around it that
+        /// cascades the setting is input transparent.
+        /// </summary>
+        private static bool Usable(VisualElement element)
+        {
+            if (!element.IsEnabled || element.InputTransparent)
+                return false;
+            for (var parent = element.Parent as Layout; parent != null; parent = parent.Parent as Layout)
+            {
+                if (parent.InputTransparent && parent.CascadeInputTransparent)
+                    return false;
+            }
+            return true;
+        }
+
         private static void Enable(Element element)
         {
             if (element is VisualElement visual && !visual.IsPlatformEnabled)
@@ -215,7 +231,7 @@ namespace Xd6.Host
         {
             if (element is VisualElement visual && !visual.IsVisible)
                 return;
-            string enabled = element is VisualElement v && !v.IsEnabled ? " (disabled)" : "";
+            string enabled = element is VisualElement v && !Usable(v) ? " (disabled)" : "";
             switch (element)
             {
                 case Label label:

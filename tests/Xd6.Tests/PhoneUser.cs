@@ -56,6 +56,16 @@ namespace Xd6.Tests
 
         public string Tap(string what, int nth = 0) => Do($"tap {Number(what, nth)}");
 
+        /// <summary>
+        /// Taps the first control whose text starts with start.
+        /// </summary>
+        public string TapStarting(string start)
+        {
+            var found = Regex.Match(Screen, @"\[(\d+)\] " + Regex.Escape(start));
+            Assert.True(found.Success, $"'{start}' is not on the screen:\n{Screen}");
+            return Do($"tap {found.Groups[1].Value}");
+        }
+
         public string Answer(bool yes) => Do(yes ? "yes" : "no");
 
         public string Back() => Do("back");
