@@ -71,18 +71,24 @@ namespace Xd6.Views
         {
           if (await DisplayAlert("Temp Remove Ads", "Do you want to watch a video to temporarily remove all Ads in XD6 for 1 hour?" + Environment.NewLine + Environment.NewLine + "[To Remove Ads Permanently Upgrade Xd6 in the Options Menu]", "YES", "NO")) {
             RemoveAdsButton.IsVisible = false;
-              // Removed before they are added, so each handler runs once a reward however often YES
-              // is pressed.
-              CrossMTAdmob.Current.OnUserEarnedReward -= Current_OnUserEarnedReward;
+              // Removed before they are added and again when either runs, so each handler runs
+              // once a reward however often YES is pressed.
+              RemoveRewardHandlers();
               CrossMTAdmob.Current.OnUserEarnedReward += Current_OnUserEarnedReward;
-              CrossMTAdmob.Current.OnRewardedFailedToLoad -= FailedToLoad;
               CrossMTAdmob.Current.OnRewardedFailedToLoad += FailedToLoad;
               CrossMTAdmob.Current.ShowRewarded();
           }
         }
 
+        private void RemoveRewardHandlers()
+        {
+            CrossMTAdmob.Current.OnUserEarnedReward -= Current_OnUserEarnedReward;
+            CrossMTAdmob.Current.OnRewardedFailedToLoad -= FailedToLoad;
+        }
+
         private void Current_OnUserEarnedReward(object sender, MarcTron.Plugin.Extra.MTEventArgs e)
         {
+            RemoveRewardHandlers();
             App app = (App)Application.Current;
             DateTime tempTime = DateTime.Now;
             // RewardAmount counts hours, e.g. 1 at 14:00 gives 15:00.
@@ -94,6 +100,7 @@ namespace Xd6.Views
         }
         private void FailedToLoad(object sender, EventArgs e)
         {
+            RemoveRewardHandlers();
             DisplayAlert("Failed", "Failed to load video, please try again later", "OK");
             RemoveAdsButton.IsVisible = false;
         }

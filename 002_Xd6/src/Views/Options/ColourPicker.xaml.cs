@@ -69,6 +69,8 @@ namespace Xd6.Views.Options
             try
             {
                 Color newCol = Color.FromHex(HexEntry.Text);
+                // FromHex gives Color.Default, rather than throwing, for text it cannot read.
+                if (newCol.IsDefault) throw new FormatException();
                 // Only R, G and B are kept, so any alpha in the entered hex is dropped and the
                 // stored value is always a six-digit #RRGGBB.
                 Color newFinalCol = new Color((double)newCol.R, (double)newCol.G, (double)newCol.B);
