@@ -5,8 +5,6 @@ namespace Xd6.Tests
 {
     public class FilterTests
     {
-        static readonly string[] Faces = { "ONE", "TWO", "THREE", "FOUR", "FIVE", "SIX" };
-
         static PhoneUser RollToFilter(string dice)
         {
             var user = new PhoneUser();
@@ -15,13 +13,6 @@ namespace Xd6.Tests
             user.Tap("button Roll");
             user.Tap("button Filter");
             return user;
-        }
-
-        static int[] Counts(PhoneUser user)
-        {
-            var lines = user.Lines;
-            var six = System.Array.FindIndex(lines, x => x.Contains("dice D6_SIX"));
-            return lines.Skip(six + 1).Take(6).Select(int.Parse).ToArray();
         }
 
         static string Line(PhoneUser user, string start) => user.Lines.First(x => x.StartsWith(start));
@@ -34,24 +25,24 @@ namespace Xd6.Tests
             var user = RollToFilter("20");
             Assert.Contains("Filter Round Hit", user.Lines);
             Assert.Contains("Mode: Keep", user.Lines);
-            var counts = Counts(user);
+            var counts = user.DiceCounts();
             Assert.Equal(20, counts.Sum());
 
             user.Tap("dice D6_ONE");
             user.Tap("button Re-Roll");
-            Assert.Equal(20, Counts(user).Sum());
+            Assert.Equal(20, user.DiceCounts().Sum());
             Assert.Equal("Action: Re-Roll [1]", Line(user, "Action:"));
             user.Tap("dice D6_ONE");
 
             // F1 explodes the most common face: every die that shows it adds one more die.
-            counts = Counts(user);
+            counts = user.DiceCounts();
             var face = System.Array.IndexOf(counts, counts.Max()) + 1;
-            var die = $"dice D6_{Faces[face - 1]}";
+            var die = $"dice D6_{PhoneUser.Faces[face - 1]}";
             user.Tap(die);
             user.Tap("button Expld");
-            var shown = Counts(user)[face - 1];
+            var shown = user.DiceCounts()[face - 1];
             var total = 20 + shown;
-            Assert.Equal(total, Counts(user).Sum());
+            Assert.Equal(total, user.DiceCounts().Sum());
             Assert.Equal($"Action: Expld [{face}]", Line(user, "Action:"));
 
             // F2 adds two to the next total for each die that shows the face.
@@ -73,7 +64,7 @@ namespace Xd6.Tests
             user.Tap("button Undo");
             Assert.Equal("+2", Mod(user));
 
-            counts = Counts(user);
+            counts = user.DiceCounts();
             user.Tap("button 4+");
             Assert.Equal($"Multiples of {counts[0] + counts[1] + counts[2]}", Line(user, "Multiples of"));
             Assert.False(user.Enabled("button 2+"));

@@ -10,13 +10,6 @@ namespace Xd6.Tests
     {
         static void Switch(PhoneUser user, string label, string value) => user.Do($"set {user.NumberAfter(label)} {value}");
 
-        static int[] Counts(PhoneUser user)
-        {
-            var lines = user.Lines;
-            var six = System.Array.FindIndex(lines, x => x.Contains("dice D6_SIX"));
-            return lines.Skip(six + 1).Take(6).Select(int.Parse).ToArray();
-        }
-
         static void RollToFilter(PhoneUser user)
         {
             user.Tap("image button AdvancedButton");
@@ -48,13 +41,13 @@ namespace Xd6.Tests
             RollToFilter(user);
             Assert.Contains("Filter Round Attack", user.Lines);
             Assert.Contains("Mode: Discard", user.Lines);
-            var counts = Counts(user);
+            var counts = user.DiceCounts();
             var face = System.Array.IndexOf(counts, counts.Max()) + 1;
-            user.Tap($"dice D6_{new[] { "ONE", "TWO", "THREE", "FOUR", "FIVE", "SIX" }[face - 1]}");
+            user.Tap($"dice D6_{PhoneUser.Faces[face - 1]}");
             user.Tap("button Boom");
             Assert.Contains($"The new filter is 9 + {3 * counts[face - 1]}", user.Lines);
             user.Tap("button M+");
-            Assert.Equal("0", Counts(user)[0].ToString());
+            Assert.Equal("0", user.DiceCounts()[0].ToString());
             user.Tap("button 6+");
             user.TapStarting("button ROLL TO Wound");
             Assert.False(user.Enabled("button END"));

@@ -12,6 +12,8 @@ namespace Xd6.Tests
     /// </summary>
     public class PhoneUser
     {
+        public static readonly string[] Faces = { "ONE", "TWO", "THREE", "FOUR", "FIVE", "SIX" };
+
         public Phone Phone { get; }
         public string Screen { get; private set; }
         public App App => Phone.App;
@@ -53,6 +55,15 @@ namespace Xd6.Tests
         public bool Shows(string what) => Regex.IsMatch(Screen, @"\] " + Regex.Escape(what) + @"( \(disabled\)| selected)?\r?$", RegexOptions.Multiline);
 
         public bool Enabled(string what) => !Lines.Contains($"[{Number(what)}] {what} (disabled)");
+
+        /// <summary>
+        /// The six counts shown under the dice, ones first.
+        /// </summary>
+        public int[] DiceCounts()
+        {
+            var six = System.Array.FindIndex(Lines, x => x.Contains("dice D6_SIX"));
+            return Lines.Skip(six + 1).Take(6).Select(int.Parse).ToArray();
+        }
 
         public string Tap(string what, int nth = 0) => Do($"tap {Number(what, nth)}");
 

@@ -7,8 +7,6 @@ namespace Xd6.Tests
 {
     public class ScreenTests
     {
-        static readonly string[] Faces = { "ONE", "TWO", "THREE", "FOUR", "FIVE", "SIX" };
-
         [Fact]
         public void EveryMenuEntryOpensItsScreenAndComesBack()
         {
@@ -52,7 +50,7 @@ namespace Xd6.Tests
             for (int roll = 0; roll < 2; roll++)
             {
                 user.Tap("button Roll Dice");
-                var faces = Regex.Matches(user.Screen, @"dice D6_(\w+)").Select(m => System.Array.IndexOf(Faces, m.Groups[1].Value) + 1).ToList();
+                var faces = Regex.Matches(user.Screen, @"dice D6_(\w+)").Select(m => System.Array.IndexOf(PhoneUser.Faces, m.Groups[1].Value) + 1).ToList();
                 Assert.Equal(3, faces.Count);
                 Assert.All(faces, f => Assert.InRange(f, 1, 6));
                 Assert.Contains($"Dice Sum: {faces.Sum()}", user.Lines);
@@ -82,7 +80,7 @@ namespace Xd6.Tests
             user.Tap("button Delete");
             Assert.Equal("12", user.Lines[1]);
             user.Tap("button Roll");
-            var counts = user.After("[6] dice D6_SIX", 6).Select(int.Parse).ToArray();
+            var counts = user.DiceCounts();
             Assert.Equal(12, counts.Sum());
             var sum = Enumerable.Range(0, 6).Sum(i => counts[i] * (i + 1));
             Assert.Contains($"Sum Total: {sum}", user.Lines);
@@ -92,7 +90,7 @@ namespace Xd6.Tests
 
             user.Tap("button Filter");
             Assert.Equal("FilterPage", user.PageName);
-            Assert.Equal(counts, user.After("[7] dice D6_SIX", 6).Select(int.Parse));
+            Assert.Equal(counts, user.DiceCounts());
         }
 
         [Fact]
