@@ -134,15 +134,17 @@ namespace Xd6.Tests
             var pool = new DiceManagerAdv(new[] { 2, 0, 0, 3, 0, 0 }, 2);
             pool.DiscardDice(1);
             pool.ModUp(false);
+            pool.TeslaDice(5, 1, false, "Hit");
             pool.RollDice();
-            Assert.Equal(3, pool.GetTotalDice());
+            Assert.Equal(6, pool.GetTotalDice());
+            Assert.Equal(0, pool.ExtraDice);
             Assert.Equal(0, pool.ModValue);
             Assert.Equal(0, pool.UndoCount);
             Assert.Equal(1, pool.RoundNumber);
             pool.RollDice();
             pool.RollDice();
             Assert.Equal(2, pool.RoundNumber);
-            Assert.All(pool.GetTotalInts().Take(6), n => Assert.InRange(n, 0, 3));
+            Assert.All(pool.GetTotalInts().Take(6), n => Assert.InRange(n, 0, 6));
         }
 
         [Fact]
