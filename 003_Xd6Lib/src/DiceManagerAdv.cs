@@ -69,8 +69,9 @@ namespace Xd6.Lib
             // Undo history is cleared first, because snapshots from the previous roll no longer
             // fit the new pool.
             _undoRepository.Clear();
-            // The new pool size is the old pool's non-discarded count plus the extra dice added to
-            // the pass, read before InitDice replaces the list; the new round starts with no extra dice.
+            // The new pool size is the old pool's non-discarded count plus the extra dice added
+            // to the pass, both read before InitDice replaces the list. The new round starts with
+            // no extra dice.
             InitDice(DICE_TYPES.D6, GetTotalDice() + ExtraDice);
             ExtraDice = 0;
             _roundManager.NextRound();
