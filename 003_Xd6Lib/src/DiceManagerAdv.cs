@@ -90,17 +90,16 @@ namespace Xd6.Lib
         }
 
         /// <summary>
-        /// This saves one snapshot, and every ReRoll(value) call saves another. A single undo
-        /// therefore returns to the state after the last value's reroll, not to before the whole
-        /// call.
+        /// This saves one snapshot, so a single undo returns to before the whole call. The dice
+        /// are picked before any is rolled, so each rolls once.
         /// </summary>
         public void ReRoll(List<int> diceValues)
         {
             _undoRepository.AddToEntry(DiceList, ModValue, (int)FilterState, ExtraDice);
 
-            foreach (int value in diceValues)
+            foreach (Dice dice in DiceList.Where(x => diceValues.Contains(x.Value)).ToList())
             {
-                ReRoll(value);
+                dice.RollDice(true);
             }
         }
 

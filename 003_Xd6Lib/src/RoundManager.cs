@@ -44,8 +44,8 @@ namespace Xd6.Lib
         }
 
         /// <summary>
-        /// Colours exist only for rounds 0 to 5. A higher CurrentRound throws KeyNotFoundException.
+        /// Colours exist for rounds 0 to 5; later rounds take them again from the first.
         /// </summary>
-        public string GetRoundColor() => RoundColor[CurrentRound];
+        public string GetRoundColor() => RoundColor[CurrentRound % RoundColor.Count];
     }
 }

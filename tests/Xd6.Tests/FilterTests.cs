@@ -1,4 +1,7 @@
 using System.Linq;
+using Xd6.Lib.Models.Logs;
+using Xd6.Lib.Repositories;
+using Xd6.ViewModels;
 using Xunit;
 
 namespace Xd6.Tests
@@ -101,6 +104,10 @@ namespace Xd6.Tests
             Assert.Equal(2, rows.Count);
             Assert.StartsWith("[1] row Hit | Mod +1 | Total 6 | ", rows[0]);
             Assert.StartsWith("[2] row Hit | Rolled 6 Dice | Total 6 | ", rows[1]);
+
+            new DiceLogRepository().AddEntry("Mod +2", new[] { 0, 0, 0, 0, 0, 6 }, 0, "Hit", new DiceActionIcons());
+            ((DiceLogViewModel)user.Phone.ShownPage.BindingContext).RefreshLogs.Execute(null);
+            Assert.Equal(3, user.Phone.Screen().Split('\n').Count(x => x.Contains("] row ")));
         }
     }
 }

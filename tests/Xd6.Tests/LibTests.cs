@@ -145,6 +145,12 @@ namespace Xd6.Tests
             pool.RollDice();
             Assert.Equal(2, pool.RoundNumber);
             Assert.All(pool.GetTotalInts().Take(6), n => Assert.InRange(n, 0, 6));
+
+            // Rerolling ones and twos rolls each die once: a one that comes up two stays, so
+            // about a sixth of the dice read two.
+            var ones = new DiceManagerAdv(new[] { 600, 0, 0, 0, 0, 0 }, 4);
+            ones.ReRoll(new List<int> { 1, 2 });
+            Assert.InRange(ones.GetTotalInts()[1], 50, 150);
         }
 
         [Fact]
@@ -224,6 +230,9 @@ namespace Xd6.Tests
             Assert.False(rounds.NextRound());
             Assert.Equal(2, rounds.GetCurrentRound());
             Assert.Equal("440000", rounds.GetRoundColor());
+            var many = new RoundManager(7);
+            for (int i = 0; i < 7; i++) many.NextRound();
+            Assert.Equal("444444", many.GetRoundColor());
         }
 
         [Fact]

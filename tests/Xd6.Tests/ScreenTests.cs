@@ -1,5 +1,10 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using SkiaSharp;
+using SkiaSharp.Views.Forms;
+using Xamarin.Forms;
+using Xd6.Dice;
 using Xd6.ViewModels;
 using Xunit;
 
@@ -64,6 +69,19 @@ namespace Xd6.Tests
             user.Tap("image button SimpleButton");
             user.Tap("button 2");
             Assert.DoesNotContain(user.Lines, x => x.StartsWith("Dice Sum"));
+
+            // A d4 on a wide view is drawn in the middle, like the d6 faces.
+            var d4 = new DiceView { ViewType = DiceView.DiceViewType.D4, DiceColor = Color.White };
+            var drawn = new List<int>();
+            var canvas = (SKCanvasView)d4.Content;
+            canvas.PaintSurface += (sender, e) =>
+            {
+                using (var image = e.Surface.Snapshot())
+                using (var bitmap = SKBitmap.FromImage(image))
+                    drawn.AddRange(Enumerable.Range(0, bitmap.Width).Where(x => Enumerable.Range(0, bitmap.Height).Any(y => bitmap.GetPixel(x, y).Alpha > 0)));
+            };
+            canvas.Layout(new Rectangle(0, 0, 300, 200));
+            Assert.InRange((drawn.Min() + drawn.Max()) / 2.0, 148, 152);
         }
 
         [Fact]

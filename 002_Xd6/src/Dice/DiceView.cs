@@ -86,6 +86,9 @@ namespace Xd6.Dice
 
             // Selection recolours the border and the pips. The background keeps DiceBgColor.
             var usecolor = (Selected) ? SelectedColor : DiceColor;
+            bgPaint?.Dispose();
+            rectPaint?.Dispose();
+            dotPaint?.Dispose();
             bgPaint = new SKPaint
             {
                 Style = SKPaintStyle.Fill,
@@ -221,13 +224,14 @@ namespace Xd6.Dice
         public void DrawTriangle(SKCanvas canvas, SKImageInfo info)
         {
             var path = new SKPath { FillType = SKPathFillType.EvenOdd };
-            // Points start at the canvas origin and use only the size of rect, not its offset.
-            path.MoveTo(rect.Width / 2, 0);
-            path.LineTo(rect.Width, rect.Height);
-            path.LineTo(0, rect.Height);
-            path.LineTo(rect.Width / 2, 0);
+            // Points follow rect, so the triangle is centred and inset like the square.
+            path.MoveTo(rect.MidX, rect.Top);
+            path.LineTo(rect.Right, rect.Bottom);
+            path.LineTo(rect.Left, rect.Bottom);
+            path.LineTo(rect.MidX, rect.Top);
             path.Close();
             canvas.DrawPath(path, rectPaint);
+            path.Dispose();
         }
 
     }

@@ -64,7 +64,7 @@ namespace Xd6.Options
                         BorderColor = Color.Black,
                     };
                     button.Clicked += Button_Clicked;
-                    Grid.Children.Add(button, r, c);
+                    Grid.Children.Add(button, c, r);
                 }
             }
 

@@ -183,7 +183,7 @@ namespace Xd6.Styles
             Device.iOS => Device.Idiom switch
             {
                 TargetIdiom.Phone => TextScale * 3.2,
-                TargetIdiom.Tablet => TextScale * 2.2,
+                TargetIdiom.Tablet => TextScale * 3.2,
                 _ => 15
             },
             _ => 15

@@ -9,14 +9,14 @@ namespace Xd6.ViewModels
     /// <summary>
     /// Lists the dice log entries with the newest first, ordered by Date descending.
     /// </summary>
-    public class DiceLogViewModel
+    public class DiceLogViewModel : BaseViewModel
     {
         ObservableCollection<LogEntry> _logEntries;
         DiceLogRepository _diceLogManager;
         public ObservableCollection<LogEntry> LogEntries
         {
             get => _logEntries;
-            set => _logEntries = value;
+            set { _logEntries = value; OnPropertyChanged(); }
         }
 
         public DiceLogViewModel()
@@ -26,13 +26,12 @@ namespace Xd6.ViewModels
         }
 
         /// <summary>
-        /// A new Command is created on each get. It replaces the field with a freshly sorted
-        /// collection, but raises no change notification, so a view still bound to the old
-        /// collection does not see the refreshed entries.
+        /// A new Command is created on each get. It replaces LogEntries with a freshly sorted
+        /// collection, which the bound view is told of.
         /// </summary>
         public Command RefreshLogs
         {
-            get => new Command(() => _logEntries = new ObservableCollection<LogEntry>(_diceLogManager.GetEntries().OrderByDescending(x => x.Date)));
+            get => new Command(() => LogEntries = new ObservableCollection<LogEntry>(_diceLogManager.GetEntries().OrderByDescending(x => x.Date)));
         }
     }
 }

@@ -493,13 +493,16 @@ namespace Xd6.ViewModels
             {
                 return new Command(() =>
                 {
+                    // All the selected faces are rerolled in one call, so one undo reverts them.
+                    var values = new List<int>();
                     for (int i = 0; i < 6; i++)
                     {
                         if (SelectedDice[i] == true)
                         {
-                            _diceManagerAdv.ReRoll(i + 1);
+                            values.Add(i + 1);
                         }
                     }
+                    _diceManagerAdv.ReRoll(values);
 
                     _diceManagerAdv.AddDiceLog("Re-Roll" + SelectedDiceString(), RoundNames[_diceManagerAdv.RoundNumber],
                         SetActionIcons(SelectedDice, "reroll"), false);

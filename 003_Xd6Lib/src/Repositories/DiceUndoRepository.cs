@@ -58,6 +58,8 @@ namespace Xd6.Lib.Repositories
 
                 using (var trans = realm.BeginWrite())
                 {
+                    // Its dice go first, because removing a snapshot does not remove them.
+                    foreach (var d in snapshot.DiceEntries.ToList()) realm.Remove(d);
                     realm.Remove(snapshot);
                     trans.Commit();
                 }
