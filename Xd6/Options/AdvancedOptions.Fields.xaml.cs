@@ -9,11 +9,5 @@ namespace Xd6.Options
         #region fields
         private Stepper MaxRoundStepper;
         #endregion
-
-        #region constructors
-		#endregion
-
-		#region private methods
-		#endregion
 	}
 }
