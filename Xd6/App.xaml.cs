@@ -43,7 +43,7 @@ namespace Xd6
         private const string IBanner = "YOUR_IOS_BANNER_AD_UNIT_ID";
         private const string ABanner = "YOUR_ANDROID_BANNER_AD_UNIT_ID";
         private const string IInterstitial = "YOUR_IOS_INTERSTITIAL_AD_UNIT_ID";
-        private const string AInsterstitial = "YOUR_ANDROID_INTERSTITIAL_AD_UNIT_ID";               
+        private const string AInterstitial = "YOUR_ANDROID_INTERSTITIAL_AD_UNIT_ID";               
         private const string IRewarded = "YOUR_IOS_REWARDED_AD_UNIT_ID";
         private const string ARewarded = "YOUR_ANDROID_REWARDED_AD_UNIT_ID";
 
@@ -173,7 +173,7 @@ namespace Xd6
             }
         }
 
-        //----------For Modifser Rules dice enviragement------------//
+        //----------For modifier rules dice environment------------//
         public bool AutoRoundSwitch
         {
             get
@@ -865,8 +865,8 @@ namespace Xd6
 
                     AdTypeDict = new Dictionary<int, string>()
                     {
-                        { 0 ,  ABanner  },
-                        { 1 , AInsterstitial  },
+                        { AdType.BANNER ,  ABanner  },
+                        { 1 , AInterstitial  },
                         { 2 , ARewarded }
                     };
 
@@ -875,7 +875,7 @@ namespace Xd6
 
                     AdTypeDict = new Dictionary<int, string>()
                     {
-                        { 0 , IBanner  },
+                        { AdType.BANNER , IBanner  },
                         { 1 , IInterstitial  },
                         { 2 , IRewarded }
                     };
@@ -1041,7 +1041,7 @@ namespace Xd6
         {
             if (value is bool)
             {
-                return (bool)value ? true : false;
+                return (bool)value;
             }
 
             return false;

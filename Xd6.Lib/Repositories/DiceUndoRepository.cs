@@ -78,7 +78,7 @@ namespace Xd6.Lib.Repositories
             });
         }
 
-        public void AddToEntry(List<Dice> DiceList, int modValue, int filterState, int extraDice)
+        public void AddToEntry(List<Dice> diceList, int modValue, int filterState, int extraDice)
         {
             var realm = Realms.Realm.GetInstance();
             var managerSnapshot = new DiceManagerSnapshot
@@ -88,7 +88,7 @@ namespace Xd6.Lib.Repositories
                 FilterState = filterState,
                 ExtraDice = extraDice
             };
-            foreach (var d in DiceList)
+            foreach (var d in diceList)
             {
                 managerSnapshot.DiceEntries.Add(new RealmDice
                 {

@@ -109,69 +109,65 @@ namespace Xd6.Dice
                 IsAntialias = true
             };
 
-            var cornerRadius = rect.Width / 5;
-
-            var S_rectPaint = rectPaint.StrokeWidth;
+            var strokeWidth = rectPaint.StrokeWidth;
             // The square is inset by the full stroke width so the border stays inside the canvas.
             // Example: 200 becomes 180.
-            rect.Inflate(-S_rectPaint, -S_rectPaint);
-            var left = rect.Left;
-            var Top = rect.Top;
+            rect.Inflate(-strokeWidth, -strokeWidth);
             var x = rect.Left + rect.Width / 2;
             var y = rect.Top + rect.Height / 2;
-            // s2 is the offset of the outer pips from the centre and s3 is the pip radius. For 180
-            // they are 45 and 18.
-            var s2 = rect.Width / 4;
-            var s3 = rect.Height / 10;
+            // pipOffset is the distance of the outer pips from the centre. For 180 it is 45 and the
+            // pip radius is 18.
+            var pipOffset = rect.Width / 4;
+            var pipRadius = rect.Height / 10;
 
             switch (ViewType)
             {
                 case DiceViewType.D6_ONE:
                     DrawSquare(canvas, info);
-                    canvas.DrawCircle(x, y, s3, dotPaint);
+                    canvas.DrawCircle(x, y, pipRadius, dotPaint);
                     break;
                 case DiceViewType.D6_TWO:
                     DrawSquare(canvas, info);
-                    canvas.DrawCircle(x - s2, y - s2, s3, dotPaint);
-                    canvas.DrawCircle(x + s2, y + s2, s3, dotPaint);
+                    canvas.DrawCircle(x - pipOffset, y - pipOffset, pipRadius, dotPaint);
+                    canvas.DrawCircle(x + pipOffset, y + pipOffset, pipRadius, dotPaint);
                     break;
                 case DiceViewType.D6_THREE:
                     DrawSquare(canvas, info);
                     // The three pips run from bottom-left to top-right.
-                    canvas.DrawCircle(x - s2, y + s2, s3, dotPaint);
-                    canvas.DrawCircle(x, y, s3, dotPaint);
-                    canvas.DrawCircle(x + s2, y - s2, s3, dotPaint);
+                    canvas.DrawCircle(x - pipOffset, y + pipOffset, pipRadius, dotPaint);
+                    canvas.DrawCircle(x, y, pipRadius, dotPaint);
+                    canvas.DrawCircle(x + pipOffset, y - pipOffset, pipRadius, dotPaint);
                     break;
                 case DiceViewType.D6_FOUR:
                     DrawSquare(canvas, info);
-                    canvas.DrawCircle(x - s2, y - s2, s3, dotPaint);
-                    canvas.DrawCircle(x - s2, y + s2, s3, dotPaint);
-                    canvas.DrawCircle(x + s2, y - s2, s3, dotPaint);
-                    canvas.DrawCircle(x + s2, y + s2, s3, dotPaint);
+                    canvas.DrawCircle(x - pipOffset, y - pipOffset, pipRadius, dotPaint);
+                    canvas.DrawCircle(x - pipOffset, y + pipOffset, pipRadius, dotPaint);
+                    canvas.DrawCircle(x + pipOffset, y - pipOffset, pipRadius, dotPaint);
+                    canvas.DrawCircle(x + pipOffset, y + pipOffset, pipRadius, dotPaint);
                     break;
                 case DiceViewType.D6_FIVE:
                     DrawSquare(canvas, info);
-                    canvas.DrawCircle(x - s2, y - s2, s3, dotPaint);
-                    canvas.DrawCircle(x - s2, y + s2, s3, dotPaint);
-                    canvas.DrawCircle(x + s2, y - s2, s3, dotPaint);
-                    canvas.DrawCircle(x + s2, y + s2, s3, dotPaint);
-                    canvas.DrawCircle(x, y, s3, dotPaint);
+                    canvas.DrawCircle(x - pipOffset, y - pipOffset, pipRadius, dotPaint);
+                    canvas.DrawCircle(x - pipOffset, y + pipOffset, pipRadius, dotPaint);
+                    canvas.DrawCircle(x + pipOffset, y - pipOffset, pipRadius, dotPaint);
+                    canvas.DrawCircle(x + pipOffset, y + pipOffset, pipRadius, dotPaint);
+                    canvas.DrawCircle(x, y, pipRadius, dotPaint);
                     break;
                 case DiceViewType.D6_SIX:
                     DrawSquare(canvas, info);
-                    canvas.DrawCircle(x - s2, y - s2, s3, dotPaint);
-                    canvas.DrawCircle(x - s2, y + s2, s3, dotPaint);
-                    canvas.DrawCircle(x + s2, y - s2, s3, dotPaint);
-                    canvas.DrawCircle(x + s2, y + s2, s3, dotPaint);
-                    canvas.DrawCircle(x + s2, y, s3, dotPaint);
-                    canvas.DrawCircle(x - s2, y, s3, dotPaint);
+                    canvas.DrawCircle(x - pipOffset, y - pipOffset, pipRadius, dotPaint);
+                    canvas.DrawCircle(x - pipOffset, y + pipOffset, pipRadius, dotPaint);
+                    canvas.DrawCircle(x + pipOffset, y - pipOffset, pipRadius, dotPaint);
+                    canvas.DrawCircle(x + pipOffset, y + pipOffset, pipRadius, dotPaint);
+                    canvas.DrawCircle(x + pipOffset, y, pipRadius, dotPaint);
+                    canvas.DrawCircle(x - pipOffset, y, pipRadius, dotPaint);
                     break;
                 case DiceViewType.PLUS:
                     DrawSquare(canvas, info);
                     // The cross is drawn with the border paint, so it uses the border's width and
                     // colour.
-                    canvas.DrawLine(new SKPoint(x - s2, y), new SKPoint(x + s2, y), rectPaint);
-                    canvas.DrawLine(new SKPoint(x, y + s2), new SKPoint(x, y - s2), rectPaint);
+                    canvas.DrawLine(new SKPoint(x - pipOffset, y), new SKPoint(x + pipOffset, y), rectPaint);
+                    canvas.DrawLine(new SKPoint(x, y + pipOffset), new SKPoint(x, y - pipOffset), rectPaint);
                     break;
                 case DiceViewType.D4:
                     DrawTriangle(canvas, info);
@@ -184,7 +180,7 @@ namespace Xd6.Dice
                 case DiceViewType.D20:
                     break;
                 default:
-                    canvas.DrawCircle(x, y, s3, dotPaint);
+                    canvas.DrawCircle(x, y, pipRadius, dotPaint);
                     break;
             }
         }

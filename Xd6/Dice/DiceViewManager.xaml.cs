@@ -70,17 +70,17 @@ namespace Xd6.Dice
 
         public int CountSelected()
         {
-            int iSelectCount = 0;
+            int selectCount = 0;
 
             foreach (DiceView dView in diceViews)
             {
                 if (dView.Selected)
                 {
-                    iSelectCount++;
+                    selectCount++;
                 }
             }
 
-            return iSelectCount;
+            return selectCount;
         }
 
         /// <summary>

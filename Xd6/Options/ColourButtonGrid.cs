@@ -52,7 +52,7 @@ namespace Xd6.Options
                 });
         }
 
-        public void GenerateGrid(string colorStrn = DEFAULT_SHADE_COLOR)
+        public void GenerateGrid(string colorString = DEFAULT_SHADE_COLOR)
         {
             for (int c = 0; c < Columns; c++)
             {
@@ -91,7 +91,7 @@ namespace Xd6.Options
                 firstUse = false;
 
             }
-            GetShades(Color.FromHex(colorStrn));
+            GetShades(Color.FromHex(colorString));
         }
 
         bool IsUnique(string colorString)

@@ -53,18 +53,18 @@ namespace Xd6.Options
             var button = (OptionButton)sender;
             // The picker gets the UID, the colour held in PropKeys for it, and the button's
             // caption.
-            var cp = new ColourPicker(button.UID, PropKeys[button.UID], button.Text);
+            var colourPicker = new ColourPicker(button.UID, PropKeys[button.UID], button.Text);
 
-            cp.Colour_Applied += OnColourApplied;
-            Navigation.PushAsync(cp);
+            colourPicker.Colour_Applied += OnColourApplied;
+            Navigation.PushAsync(colourPicker);
         }
 
-        void OnColourApplied(object sender, string s)
+        void OnColourApplied(object sender, string colour)
         {
-            var cp = (ColourPicker)sender;
+            var colourPicker = (ColourPicker)sender;
 
             // Stored under the picker's ColourProp key, then written to persistent app properties.
-            Application.Current.Properties[cp.ColourProp] = s;
+            Application.Current.Properties[colourPicker.ColourProp] = colour;
             Application.Current.SavePropertiesAsync();
         }
 

@@ -23,8 +23,8 @@ namespace Xd6.ViewModels
             T page = new T();
             switch (page)
             {
-                case ContentPage valTPage:
-                    await Application.Current.MainPage.Navigation.PushAsync(valTPage);
+                case ContentPage contentPage:
+                    await Application.Current.MainPage.Navigation.PushAsync(contentPage);
                     break;
 
                 case TabbedPage tabbedPage:

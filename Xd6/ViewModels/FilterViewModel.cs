@@ -54,11 +54,11 @@ namespace Xd6.ViewModels
 
             // NavParam carries the per-face counts from the keypad page; a null or non-array value
             // means there is nothing to filter, so the page goes back.
-            var x = NavParam as int[];
+            var totalDice = NavParam as int[];
 
-            if (x != null)
+            if (totalDice != null)
             {
-                _diceManagerAdv = new DiceManagerAdv(x, app.MaxRounds);
+                _diceManagerAdv = new DiceManagerAdv(totalDice, app.MaxRounds);
 
                 StartTotal = _diceManagerAdv.GetTotalDice().ToString();
                 FButtonText = new List<string>() { app.F1Name, app.F2Name, app.F3Name };

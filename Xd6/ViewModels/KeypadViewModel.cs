@@ -220,8 +220,7 @@ namespace Xd6.ViewModels
                         // The total dice count is stored on the app before the per-face counts are
                         // handed to the filter page as its navigation parameter.
                         app.DiceCount = _diceManager.GetTotalDice();
-                        var vars = _diceManager.GetTotalInts();
-                        await NavigateTo<FilterPage>(vars);
+                        await NavigateTo<FilterPage>(_diceManager.GetTotalInts());
                     }
                 });
             }

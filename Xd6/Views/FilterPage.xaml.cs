@@ -44,7 +44,7 @@ namespace Xd6.Views
             {
                 AdLayout.Children.Add(new MarcTron.Plugin.Controls.MTAdView
                 {
-                    AdsId = ((App)Application.Current).AdTypeDict[0]
+                    AdsId = ((App)Application.Current).AdTypeDict[AdType.BANNER]
                 });
             }
          }
@@ -56,13 +56,12 @@ namespace Xd6.Views
         protected override void OnSizeAllocated(double width, double height) {
             base.OnSizeAllocated(width, height);
             if (width > 0) {
-                FilterViewModel e = (FilterViewModel)BindingContext;
 				diceViewManager.SetDice(width);
                 // Any preference other than "Hide", including null or an unknown value, leaves the
                 // advert area visible.
-                if (e.AdLayoutPreference == "Hide") {
+                if (ViewModel.AdLayoutPreference == "Hide") {
                     AdLayout.IsVisible = false;
-                } else if (e.AdLayoutPreference == "Top") {
+                } else if (ViewModel.AdLayoutPreference == "Top") {
                     AdLayout.IsVisible = true;
                 } else {
                     AdLayout.IsVisible = true;

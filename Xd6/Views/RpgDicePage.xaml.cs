@@ -77,7 +77,7 @@ namespace Xd6.Views
             // both conditions are read once, at construction.
             if (!app.UpgradePurchased && app.RewardExpired)
             {
-                AdLayout.Children.Add(new MTAdView() { AdsId = app.AdTypeDict[0] });
+                AdLayout.Children.Add(new MTAdView() { AdsId = app.AdTypeDict[AdType.BANNER] });
                 CrossMTAdmob.Current.ShowInterstitial();
             }
 

@@ -19,7 +19,7 @@ namespace Xd6.Views
             {
                 AdLayout.Children.Add(new MarcTron.Plugin.Controls.MTAdView
                 {
-                    AdsId = app.AdTypeDict[0]
+                    AdsId = app.AdTypeDict[AdType.BANNER]
                 });
 
                 // The interstitial is shown only if one has already loaded; otherwise the page
@@ -71,8 +71,7 @@ namespace Xd6.Views
 
             for (int i = 0; i < vm.DiceList.Count; i++)
             {
-                var sl = new StackLayout { HeightRequest = h, WidthRequest = w };
-                var layoutHolder = sl;
+                var layoutHolder = new StackLayout { HeightRequest = h, WidthRequest = w };
                 layoutHolder.Children.Add(new Dice.DiceView()
                 {
                     WidthRequest = DiceLayout.Width,

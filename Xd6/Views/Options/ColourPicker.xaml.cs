@@ -73,7 +73,7 @@ namespace Xd6.Views.Options
                 if (newCol.IsDefault) throw new FormatException();
                 // Only R, G and B are kept, so any alpha in the entered hex is dropped and the
                 // stored value is always a six-digit #RRGGBB.
-                Color newFinalCol = new Color((double)newCol.R, (double)newCol.G, (double)newCol.B);
+                Color newFinalCol = new Color(newCol.R, newCol.G, newCol.B);
                 string hex = ColorToHex(newFinalCol);
                 HexColour = hex;
                 HexEntry.Text = hex;

@@ -10,7 +10,7 @@ namespace Xd6.Views.Spindown
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SpindownPage : ContentPage
     {
-        StackLayout sl;
+        StackLayout playersLayout;
 
         public SpindownPage()
         {
@@ -49,7 +49,7 @@ namespace Xd6.Views.Spindown
                 width = DiceLayout.Width;
             }
 
-            sl = new StackLayout
+            playersLayout = new StackLayout
             {
                 HeightRequest = height,
                 WidthRequest = width,
@@ -58,29 +58,29 @@ namespace Xd6.Views.Spindown
             {
                 // Added first, so the opponent's die sits above and is turned 180 degrees to face
                 // the far side of the table.
-                sl.Children.Add(new SpindownView(1)
+                playersLayout.Children.Add(new SpindownView(1)
                 {
                     WidthRequest = DiceLayout.Width,
                     VerticalOptions = LayoutOptions.CenterAndExpand,
                     Rotation = 180
                 });
             }
-            sl.Children.Add(new SpindownView(0)
+            playersLayout.Children.Add(new SpindownView(0)
             {
                 WidthRequest = DiceLayout.Width,
                 VerticalOptions = LayoutOptions.CenterAndExpand
             });
-            DiceLayout.Children.Add(sl);
+            DiceLayout.Children.Add(playersLayout);
         }
 
         private void Reset_Clicked(object sender, EventArgs e)
         {
-            // sl is set by SetView, so Reset only covers the dice from the latest layout.
-            foreach (var child in sl.Children)
+            // playersLayout is set by SetView, so Reset only covers the dice from the latest layout.
+            foreach (var child in playersLayout.Children)
             {
-                if (child is SpindownView age)
+                if (child is SpindownView spindownView)
                 {
-                    ((SpindownView_ViewModel)age.BindingContext).Reset();
+                    ((SpindownView_ViewModel)spindownView.BindingContext).Reset();
                 }
             }
         }
