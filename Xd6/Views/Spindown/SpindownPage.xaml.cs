@@ -75,7 +75,8 @@ namespace Xd6.Views.Spindown
 
         private void Reset_Clicked(object sender, EventArgs e)
         {
-            // playersLayout is set by SetView, so Reset only covers the dice from the latest layout.
+            // playersLayout is set by SetView, so Reset only covers the dice from the latest
+            // layout.
             foreach (var child in playersLayout.Children)
             {
                 if (child is SpindownView spindownView)
